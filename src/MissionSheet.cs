@@ -3,6 +3,7 @@ using Rentetor.ValleLia.Pathfinding;
 using Rentetor.Tools;
 using Rentetor.Tools.GUI;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Rentetor.ValleLia.Missions

@@ -1,0 +1,10 @@
+namespace Rentetor.ValleLia.LevelBuilding
+{
+    public enum EBiome
+    {
+        None,
+        Plains,
+        Forest,
+        Mountains
+    }
+}
