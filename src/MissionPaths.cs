@@ -246,7 +246,8 @@ namespace Rentetor.ValleLia.Missions
         }
 
         /// <summary>
-        /// Lists the picked room of every filled cell, scanning x then y.
+        /// Lists the picked room of every filled cell, scanning x then y; a cell whose pool picks no
+        /// room is skipped.
         /// </summary>
         public void FillPickedRooms(List<string> ids)
         {
@@ -264,7 +265,8 @@ namespace Rentetor.ValleLia.Missions
                     if (dropDownEntry.entry != null)
                     {
                         var room = dropDownEntry.entry.GetRandom();
-                        ids.Add(room.Id);
+                        if (room != null)
+                            ids.Add(room.Id);
                     }
                 }
             }

@@ -56,9 +56,9 @@ namespace Rentetor.ValleLia.Missions
         {
             if (id.IsNullOrEmpty()) return false;
 
-            // With an override set, only that id counts as contained, even if the pool lists other
-            // rooms.
-            if (Override.IsNullOrEmpty() == false)
+            // With an override of a pool room set, only that id counts as contained, even if the pool
+            // lists other rooms; like GetRandom, an override that names no room in the pool is ignored.
+            if (Override.IsNullOrEmpty() == false && GetHandle(Override) != null)
             {
                 return id.Equals(Override);
             }

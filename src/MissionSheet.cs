@@ -147,7 +147,7 @@ namespace Rentetor.ValleLia.Missions
             {
                 // With 3 rooms and 2 entries this is true and only the last entry is reported.
                 var hasNext = entries.Count != Rooms.Count;
-                if (hasNext)
+                if (hasNext && entries.Count > 0)
                     entriesWithNextRoom?.Add(entries.Last());
                 return hasNext;
             }

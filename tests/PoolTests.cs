@@ -17,7 +17,7 @@ namespace Rentetor.ValleLia.Missions.Tests
 
             pool.Override = "missing";
             Assert.Same(picked, pool.GetRandom());
-            Assert.False(pool.Contains("x"));
+            Assert.True(pool.Contains("x"));
 
             pool.Override = "y";
             Assert.Equal("y", pool.GetRandom().Id);
