@@ -68,12 +68,12 @@ namespace Rentetor.ValleLia.Missions.UI
 
             // The icon comes from the first reward, not from the objective; a missing reward
             // leaves the icon empty.
-            var mission = instance.Rewards.SafeGet(0);
+            var reward = instance.Rewards.SafeGet(0);
 
             Sprite sprite = null;
-            if (mission.Safe() && mission.Safe().IconRef.RuntimeKeyIsValid())
+            if (reward.Safe() && reward.Safe().IconRef.RuntimeKeyIsValid())
             {
-                _spriteLoadOperation = Addressables.LoadAssetAsync<Sprite>(mission.Safe().IconRef.RuntimeKey);
+                _spriteLoadOperation = Addressables.LoadAssetAsync<Sprite>(reward.Safe().IconRef.RuntimeKey);
                 // Blocks until the sprite is loaded so the icon appears in the same frame as the
                 // text.
                 _spriteLoadOperation.WaitForCompletion();
@@ -81,7 +81,7 @@ namespace Rentetor.ValleLia.Missions.UI
                 sprite = _spriteLoadOperation.Result;
             }
 
-            SetReward(mission);
+            SetReward(reward);
             _icon.SafeSetSpriteOrClear(sprite);
             _iconTarget.SafeSetValue(sprite);
 

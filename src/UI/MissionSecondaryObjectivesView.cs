@@ -48,12 +48,12 @@ namespace Rentetor.ValleLia.Missions.UI
             _hasObjective.SafeSetValue(true);
             // The icon comes from the first secondary reward; if there is none, the icon is
             // cleared.
-            var mission = instance.SecondaryRewards.SafeGet(0);
-            SetReward(mission);
+            var reward = instance.SecondaryRewards.SafeGet(0);
+            SetReward(reward);
             Sprite sprite = null;
-            if (mission.Safe() && mission.Safe().IconRef.RuntimeKeyIsValid())
+            if (reward.Safe() && reward.Safe().IconRef.RuntimeKeyIsValid())
             {
-                _spriteLoadOperation = Addressables.LoadAssetAsync<Sprite>(mission.Safe().IconRef.RuntimeKey);
+                _spriteLoadOperation = Addressables.LoadAssetAsync<Sprite>(reward.Safe().IconRef.RuntimeKey);
                 // Blocks until loaded so icon and text update together.
                 _spriteLoadOperation.WaitForCompletion();
                 _hasSpriteLoadOperation = true;
