@@ -32,12 +32,12 @@ namespace Rentetor.ValleLia.Missions
         /// </summary>
         public bool TryGetBestMatch(string idPattern, out MissionSheet bestMatch)
         {
-            int lastBestMatch = int.MinValue;
+            int bestScore = int.MinValue;
             bestMatch = null;
-            bool previous = false;
+            bool bestIsMatch = false;
             // Shared across iterations and passed by ref, so each sheet's score starts from the
             // previous sheet's value.
-            int currentBestMatch = 0;
+            int score = 0;
             foreach (var sheet in _sheets)
             {
                 if (sheet.IsNull())
@@ -50,18 +50,18 @@ namespace Rentetor.ValleLia.Missions
                     return true;
                 }
 
-                bool new_value = id.FuzzyMatch(idPattern, ref currentBestMatch);
-                if (previous && !new_value)
+                bool isMatch = id.FuzzyMatch(idPattern, ref score);
+                if (bestIsMatch && !isMatch)
                     continue;
-                if (!(new_value && !previous) && currentBestMatch <= lastBestMatch)
+                if (!(isMatch && !bestIsMatch) && score <= bestScore)
                     continue;
 
-                previous = new_value;
+                bestIsMatch = isMatch;
                 bestMatch = sheet;
-                lastBestMatch = currentBestMatch;
+                bestScore = score;
             }
 
-            // Any non-null sheet becomes a pick on the first pass because the initial score is
+            // Any non-null sheet becomes a pick on the first pass because the initial best score is
             // int.MinValue, so this is true whenever the table holds a sheet.
             return bestMatch.IsNotNull();
         }
