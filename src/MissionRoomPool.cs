@@ -100,11 +100,11 @@ namespace Rentetor.ValleLia.Missions
 
         public RoomHandle GetHandle(string room)
         {
-            foreach (RoomHandle pair in pool)
+            foreach (RoomHandle handle in pool)
             {
-                if (pair.Id == room)
+                if (handle.Id == room)
                 {
-                    return pair;
+                    return handle;
                 }
             }
 
